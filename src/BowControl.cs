@@ -102,8 +102,8 @@ public class BowControl : MonoBehaviour
             gameObject.SetActive(false);
         }
 
-        if (character.state == CHAR_STATE.FREEZE || character.state == CHAR_STATE.DIE 
-            || (GameManager.Instance.gameState != GAME_STATE.GAME_GOING && GameManager.Instance.gameState != GAME_STATE.IDLE && GameManager.Instance.gameState != GAME_STATE.TUTORIAL))
+        if (character.state == CHAR_STATE.FREEZE || character.state == CHAR_STATE.DEAD 
+            || (GameManager.Instance.gameState != GAME_STATE.PLAYING && GameManager.Instance.gameState != GAME_STATE.IDLE && GameManager.Instance.gameState != GAME_STATE.TUTORIAL))
         {
             return;
         }

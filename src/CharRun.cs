@@ -107,11 +107,11 @@ public class CharRun : CharacterBase
             PathologicalGames.PoolManager.Pools["Pool"].Despawn(transform);
         }
 
-        if (GameManager.Instance.gameState != GAME_STATE.PLAY)
+        if (GameManager.Instance.gameState != GAME_STATE.PLAYING)
         {
             return;
         }
-        if (state == CHAR_STATE.IDLE)
+        if (state == CHAR_STATE.DEAD)
         {
             return;
         }
@@ -121,7 +121,7 @@ public class CharRun : CharacterBase
                 mTimeEffect -= Time.deltaTime;
                 if (mTimeEffect < 0 )
                 {
-                    if (state != CHAR_STATE.IDLE)
+                    if (state != CHAR_STATE.DEAD)
                     {
                         effectFire.SetActive(true);
                         mTimeEffect = 0;
@@ -148,7 +148,7 @@ public class CharRun : CharacterBase
                 mTimeEffect -= Time.deltaTime;
                 if (mTimeEffect < 0)
                 {
-                    if (state != CHAR_STATE.IDLE)
+                    if (state != CHAR_STATE.DEAD)
                     {
                         effectPosion.SetActive(true);
                         mTimeEffect = 0;
@@ -177,12 +177,12 @@ public class CharRun : CharacterBase
 
     public override void Dead()
     {
-        // The ragdoll drops even while IDLE, but an IDLE death gives no score or coin.
+        // The ragdoll drops again on a repeat death, but it gives no score or coin.
         base.Dead();
         animator.enabled = false;
         land.StopMove();
         land.HideLand();
-        if (state == CHAR_STATE.IDLE)
+        if (state == CHAR_STATE.DEAD)
         {
             return;
         }

@@ -271,7 +271,7 @@ public class Character : CharacterBase
                 // While the body is still above the lower screen edge, it gets an extra push once
                 // it has been dead for more than 2 seconds, so it does not rest on screen for
                 // good.
-                if (tmpPosition.y > -TwoPlayerManager.screenSzie.y)
+                if (tmpPosition.y > -GameManager.screenSzie.y)
                 {
                     mTimeDead += Time.deltaTime;
                     if (mTimeDead > 2f)

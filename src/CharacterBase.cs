@@ -107,7 +107,7 @@ public class CharacterBase : MonoBehaviour
 
     /// <summary>
     /// All limb and body hits follow one rule. The arrow effect is applied first, already counting
-    /// this hit. A second hit then kills unless state is IDLE. While IDLE a hit never kills; it
+    /// this hit. A second hit then kills unless state is DEAD. While DEAD a hit never kills; it
     /// only pushes the struck part with half the arrow's velocity.
     /// </summary>
     public void SetCollisionHandLeft(Vector3 velocity, ArrowControl arrow)
@@ -116,12 +116,12 @@ public class CharacterBase : MonoBehaviour
         mNumBeHit++;
         CheckTypeArrow(arrow);    
         
-        if (mNumBeHit > 1 && state != CHAR_STATE.IDLE)
+        if (mNumBeHit > 1 && state != CHAR_STATE.DEAD)
         {
             Dead();
         }
 
-        if (state == CHAR_STATE.IDLE)
+        if (state == CHAR_STATE.DEAD)
         {
             leftHand.GetComponent<Rigidbody2D>().velocity = velocity * 0.5f;      
         }
@@ -135,12 +135,12 @@ public class CharacterBase : MonoBehaviour
         mNumBeHit++;
         CheckTypeArrow(arrow);
 
-        if (mNumBeHit > 1 && state != CHAR_STATE.IDLE)
+        if (mNumBeHit > 1 && state != CHAR_STATE.DEAD)
         {
             Dead();
         }
 
-        if (state == CHAR_STATE.IDLE)
+        if (state == CHAR_STATE.DEAD)
         {
             rightHand.GetComponent<Rigidbody2D>().velocity = velocity * 0.5f;            
         }
@@ -154,12 +154,12 @@ public class CharacterBase : MonoBehaviour
         mNumBeHit++;
         CheckTypeArrow(arrow);
 
-        if (mNumBeHit > 1 && state != CHAR_STATE.IDLE)
+        if (mNumBeHit > 1 && state != CHAR_STATE.DEAD)
         {
             Dead();
         }
 
-        if (state == CHAR_STATE.IDLE)
+        if (state == CHAR_STATE.DEAD)
         {
             leftLeg.GetComponent<Rigidbody2D>().velocity = velocity * 0.5f;           
         }
@@ -173,12 +173,12 @@ public class CharacterBase : MonoBehaviour
         mNumBeHit++;
         CheckTypeArrow(arrow);
 
-        if (mNumBeHit > 1 && state != CHAR_STATE.IDLE)
+        if (mNumBeHit > 1 && state != CHAR_STATE.DEAD)
         {
             Dead();
         }
 
-        if (state == CHAR_STATE.IDLE)
+        if (state == CHAR_STATE.DEAD)
         {
             rightLeg.GetComponent<Rigidbody2D>().velocity = velocity * 0.5f;            
         }
@@ -187,15 +187,15 @@ public class CharacterBase : MonoBehaviour
     }
 
     /// <summary>
-    /// A head hit kills on the first arrow unless the character is IDLE. It does not raise
-    /// mNumBeHit, and it pushes the head whether IDLE or not.
+    /// A head hit kills on the first arrow unless the character is DEAD. It does not raise
+    /// mNumBeHit, and it pushes the head whether DEAD or not.
     /// </summary>
     public void SetCollisionHead(Vector3 velocity, ArrowControl arrow)
     {        
         typeCollision = TYPE_COLLISION.HEAD;
         CheckTypeArrow(arrow);
 
-        if (state != CHAR_STATE.IDLE)
+        if (state != CHAR_STATE.DEAD)
         {
             Dead();
         }
@@ -210,12 +210,12 @@ public class CharacterBase : MonoBehaviour
         mNumBeHit++;
         CheckTypeArrow(arrow);
 
-        if (mNumBeHit > 1 && state != CHAR_STATE.IDLE)
+        if (mNumBeHit > 1 && state != CHAR_STATE.DEAD)
         {
             Dead();
         }
 
-        if (state == CHAR_STATE.IDLE)
+        if (state == CHAR_STATE.DEAD)
         {
             rigBody.velocity = velocity * 0.5f;
         }
@@ -433,7 +433,7 @@ public class CharacterBase : MonoBehaviour
 
     /// <summary>
     /// ArrowControl.GetType returns the arrow's TYPE_ARROW here, not the runtime type. Effects only
-    /// apply when state is not IDLE.
+    /// apply when state is not DEAD.
     /// </summary>
     protected void CheckTypeArrow(ArrowControl arrow)
     {
@@ -442,13 +442,13 @@ public class CharacterBase : MonoBehaviour
             case TYPE_ARROW.Default:              
                 break;
             case TYPE_ARROW.Explosion:
-                if (state != CHAR_STATE.IDLE)
+                if (state != CHAR_STATE.DEAD)
                 {
                     Explostion();                       
                 }                
                 break;
             case TYPE_ARROW.Fire:
-                if (state != CHAR_STATE.IDLE)
+                if (state != CHAR_STATE.DEAD)
                 {
                     Fire();
                 }                
@@ -459,14 +459,14 @@ public class CharacterBase : MonoBehaviour
                 {
                     Explostion();
                 }
-                if (state != CHAR_STATE.IDLE)
+                if (state != CHAR_STATE.DEAD)
                 {
                     Freeze();                   
                 }
                 
                 break;
             case TYPE_ARROW.Posion:
-                if (state != CHAR_STATE.IDLE)
+                if (state != CHAR_STATE.DEAD)
                 {                    
                     Posion();
                 }                
@@ -474,10 +474,10 @@ public class CharacterBase : MonoBehaviour
         }
 
         // Two-player health bar shows 2 - mNumBeHit: 1 after the first hit, 0 after the second,
-        // and always 0 while IDLE.
+        // and always 0 while DEAD.
         if (TwoPlayerManager.Instance != null)
         {
-            if (state == CHAR_STATE.IDLE)
+            if (state == CHAR_STATE.DEAD)
             {
                 UIManagerTwoPlayer.Instance.inGamePanel.SetHealth(0, playerNum);
             }

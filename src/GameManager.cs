@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using PathologicalGames;
-using UnityEngine.Advertisements;
 /// <summary>
 /// Singleton that runs the round: spawning, score-based difficulty, revive and game over.
 /// </summary>
@@ -133,9 +132,8 @@ public class GameManager : MonoBehaviour {
 		mNumberEnemy = 1;
 		mNumEnemyActive = 0;
         score = 0;
-        // Returns used magic positions to the free list; Remove shortens the list while i grows,
-        // so one pass may leave some behind.
-        for (int i = 0; i < arrPosMagicUse.Count; ++i)
+        // Returns used magic positions to the free list, from the end so Remove skips none.
+        for (int i = arrPosMagicUse.Count - 1; i >= 0; --i)
         {
             arrayPositionMagic.Add(arrPosMagicUse[i]);
             arrPosMagicUse.Remove(arrayPositionMagic[arrayPositionMagic.Count-1]);
