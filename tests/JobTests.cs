@@ -223,6 +223,7 @@ public class JobTests : GameTest
         Shoot(player.transform.position, CHAR_TYPE.ENEMY);
         Shoot(player.transform.position, CHAR_TYPE.ENEMY);
         Assert.Equal(CHAR_STATE.DEAD, player.state);
+        Assert.Null(DragShoot());
         scene.Wait(2);
         Assert.True(ui.panelRevive.activeSelf);
         Assert.Equal(GAME_STATE.PAUSE, gm.gameState);
