@@ -87,13 +87,5 @@ namespace PathologicalGames
             yield return new WaitForSeconds(seconds);
             Despawn(instance);
         }
-
-        public int CountActive(string prefabName)
-        {
-            int count = 0;
-            foreach (var pair in mPrefabOf)
-                if (pair.Value.name == prefabName && pair.Key.gameObject.activeSelf) count++;
-            return count;
-        }
     }
 }

@@ -125,7 +125,6 @@ namespace UnityEngine
     public class ParticleSystem : Component
     {
         public float duration = 1;
-        public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = true; }
+        public void Play() { }
     }
 }

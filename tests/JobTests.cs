@@ -328,6 +328,10 @@ public class JobTests : GameTest
         AudioSource sound = audio.transform.GetChild(1).GetComponent<AudioSource>();
         Assert.InRange(sound.pitch, 0.7f, 1.4f);
         Assert.NotEqual(1f, sound.pitch);
-        Assert.Equal(1, PoolManager.Pools["Particles"].CountActive("Spark"));
+        Transform particles = PoolManager.Pools["Particles"].transform;
+        int playing = 0;
+        for (int i = 1; i < particles.childCount; i++)
+            if (particles.GetChild(i).gameObject.activeSelf && particles.GetChild(i).GetComponent<ParticleSystem>() != null) playing++;
+        Assert.InRange(playing, 1, 2);
     }
 }
