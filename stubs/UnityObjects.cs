@@ -261,7 +261,14 @@ namespace UnityEngine
         }
 
         public static int GetInt(string key) { int value; return Values.TryGetValue(key, out value) ? value : 0; }
-        public static void SetInt(string key, int value) { Values[key] = value; Save(); }
+        // The file is written only when a value changes: every arrow shot sets its count again.
+        public static void SetInt(string key, int value)
+        {
+            int old;
+            if (Values.TryGetValue(key, out old) && old == value) return;
+            Values[key] = value;
+            Save();
+        }
         public static void DeleteAll() { Values.Clear(); Save(); }
         static void Save()
         {
