@@ -288,7 +288,8 @@ public class GameScene
         gameManager.arrSkin = new[] { skin };
         gameManager.arrSpriteArrow = Arts("Arrow", 5);
         gameManager.arrIconArrow = Arts("IconArrow", 6);
-        gameManager.arrSpriteBow = Arts("Bow", 3);
+        gameManager.arrSpriteBow = new Sprite[3];
+        for (int i = 0; i < 3; i++) gameManager.arrSpriteBow[i] = Art(((BowType)i).ToString());
 
         SoundManager sound = Child(null, "SoundManager").AddComponent<SoundManager>();
         sound.sfxSource = Child(sound.gameObject, "Sfx").AddComponent<AudioSource>();
@@ -364,7 +365,7 @@ public class GameScene
             element = panelShop.panelArmor.arrArmor[i] = button.gameObject.AddComponent<ArmorElement>();
             element.type = ItemType.ArmorHead1 + i;
             element.price = 20 * (i + 1);
-            element.txtDesc = "Head armour " + (i + 1) + ": stops one arrow";
+            element.txtDesc = "Head armour " + (i + 1) + ": stops every enemy arrow that hits it while worn";
             ShopElement(button.gameObject, out element.imgButton, out element.imgBG, out element.coin, out element.txtPrice, out element.txtBtnName);
             element.arrSpriteBG = Arts("ArmorBG", 6);
             element.arrSpriteButton = Arts("ArmorButton", 3);

@@ -66,7 +66,8 @@ public static class Program
         return float.Parse(word, CultureInfo.InvariantCulture);
     }
 
-    // What the screen would show: the active panels with their texts, then the characters.
+    // What the screen would show: the active panels with their texts, the characters with their
+    // items, the arrows in flight and the reward texts.
     public static void Show(GameScene scene)
     {
         foreach (GameObject panel in scene.panels)
@@ -79,9 +80,15 @@ public static class Program
         GameManager gm = scene.gameManager;
         Console.WriteLine("game " + gm.gameState + ", score " + gm.score + ", coin " + gm.coin);
         Character player = gm.player;
-        Console.WriteLine("player at " + player.transform.position + ", " + (player.gameObject.activeSelf ? player.state.ToString() : "gone"));
+        Console.WriteLine("player at " + player.transform.position + ", " + (player.gameObject.activeSelf ? player.state + Items(player.lstItem)
+            + ", bow " + player.bowControl.GetComponent<SpriteRenderer>().sprite.name : "gone"));
         foreach (CharacterBase enemy in gm.lstEnemy)
-            Console.WriteLine("enemy " + enemy.name + " at " + enemy.transform.position + ", " + enemy.state);
+        {
+            Character archer = enemy as Character;
+            CharRun tanker = enemy as CharRun;
+            Console.WriteLine("enemy " + enemy.name + " at " + enemy.transform.position + ", " + enemy.state
+                + Items(archer != null ? archer.lstItem : tanker != null ? tanker.lstItem : null));
+        }
         Transform pool = PathologicalGames.PoolManager.Pools[GameConfig.TextPool].transform;
         for (int i = 0; i < pool.childCount; i++)
         {
@@ -89,6 +96,23 @@ public static class Program
             if (arrow != null && arrow.gameObject.activeSelf && arrow.isReleaseBow)
                 Console.WriteLine("arrow in flight at " + arrow.transform.position + " from " + arrow.GetOwner());
         }
+        Transform poolText = PathologicalGames.PoolManager.Pools[GameConfig.TextPoolText].transform;
+        for (int i = 0; i < poolText.childCount; i++)
+        {
+            TextDamage text = poolText.GetChild(i).GetComponent<TextDamage>();
+            if (text != null && text.gameObject.activeSelf)
+                Console.WriteLine("text \"" + text.txtDamage.text + "\" at " + text.transform.position);
+        }
+    }
+
+    // The items a character holds that are on screen, with their types and positions.
+    static string Items(List<Item> items)
+    {
+        string line = string.Empty;
+        if (items != null)
+            foreach (Item item in items)
+                if (item.gameObject.activeSelf) line += ", " + item.type + " at " + item.transform.position;
+        return line;
     }
 
     static void Texts(Transform t, string path, List<string> texts)
