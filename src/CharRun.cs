@@ -186,7 +186,24 @@ public class CharRun : CharacterBase
         {
             return;
         }
-        AddKillReward();
+        GameManager.Instance.AddScore(1);
+        GameManager.Instance.AddCoin(1);
+
+
+        Vector3 pos = transform.position;
+        pos.y += 1;
+        // A headshot adds a second point and coin, +2 in all.
+        if (typeCollision == TYPE_COLLISION.HEAD)
+        {
+            GameManager.Instance.AddScore(1);
+            GameManager.Instance.AddCoin(1);
+            PathologicalGames.PoolManager.Pools["PoolText"].Spawn("TextCoin").GetComponent<TextDamage>().Init(pos, "Headshot +2");
+        }
+        else
+        {
+            PathologicalGames.PoolManager.Pools["PoolText"].Spawn("TextCoin").GetComponent<TextDamage>().Init(pos, "+1");
+        }
+        
 
         for (int i = 0; i < lstItem.Count; i++)
         {

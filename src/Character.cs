@@ -214,7 +214,24 @@ public class Character : CharacterBase
                 return;
             }
 
-            AddKillReward();
+            // Add score and coin
+            GameManager.Instance.AddScore(1);
+            GameManager.Instance.AddCoin(1);
+            
+            Vector3 tmpPos = transform.position;
+            tmpPos.y = tmpPos.y + 1f;
+            // typeCollision is read before being cleared below, so a head hit doubles the reward:
+            // 1 + 1 gives 2 score and 2 coins, matching the "Headshot +2" text.
+            if (typeCollision == TYPE_COLLISION.HEAD)
+            {
+                GameManager.Instance.AddScore(1);
+                GameManager.Instance.AddCoin(1);
+                PoolManager.Pools["PoolText"].Spawn("TextCoin").GetComponent<TextDamage>().Init(tmpPos, "Headshot +2");
+            }
+            else
+            {
+                PoolManager.Pools["PoolText"].Spawn("TextCoin").GetComponent<TextDamage>().Init(tmpPos, "+1");
+            }
 
             GameManager.Instance.lstEnemy.Remove(this);
         }

@@ -395,29 +395,6 @@ public class CharacterBase : MonoBehaviour
     }
 
     /// <summary>
-    /// Score and coin for a kill. typeCollision must be read before Dead clears it: a head hit
-    /// doubles the reward, 2 score and 2 coins, matching the "Headshot +2" text.
-    /// </summary>
-    protected void AddKillReward()
-    {
-        GameManager.Instance.AddScore(1);
-        GameManager.Instance.AddCoin(1);
-
-        Vector3 pos = transform.position;
-        pos.y += 1;
-        if (typeCollision == TYPE_COLLISION.HEAD)
-        {
-            GameManager.Instance.AddScore(1);
-            GameManager.Instance.AddCoin(1);
-            PathologicalGames.PoolManager.Pools[GameConfig.TextPoolText].Spawn("TextCoin").GetComponent<TextDamage>().Init(pos, "Headshot +2");
-        }
-        else
-        {
-            PathologicalGames.PoolManager.Pools[GameConfig.TextPoolText].Spawn("TextCoin").GetComponent<TextDamage>().Init(pos, "+1");
-        }
-    }
-
-    /// <summary>
     /// Snapshots the local pose that Reset restores, so it must run while the character stands in
     /// its rest pose.
     /// </summary>

@@ -101,7 +101,22 @@ public class MagicControl : CharacterBase
         }
         animator.enabled = false;
         land.HideLand();
-        AddKillReward();
+        GameManager.Instance.AddScore(1);
+        GameManager.Instance.AddCoin(1);
+
+        Vector3 pos = transform.position;
+        pos.y += 1;
+        // A headshot adds a second point and coin, +2 in all.
+        if (typeCollision == TYPE_COLLISION.HEAD)
+        {
+            GameManager.Instance.AddScore(1);
+            GameManager.Instance.AddCoin(1);
+            PoolManager.Pools[GameConfig.TextPoolText].Spawn("TextCoin").GetComponent<TextDamage>().Init(pos, "Headshot +2");
+        }
+        else
+        {
+            PoolManager.Pools[GameConfig.TextPoolText].Spawn("TextCoin").GetComponent<TextDamage>().Init(pos, "+1");
+        }
 
         GameManager.Instance.KillMagic();
         GameManager.Instance.RestoreMagicPos(mPosition);
