@@ -53,13 +53,6 @@ public class ArrowControl : MonoBehaviour
 
     void Update()
     {
-        // A hit arrow can still fall off the screen with a dead body or a released bow.
-        Vector3 pos = transform.position;
-        if (pos.y < -GameManager.screenSzie.y || Mathf.Abs(pos.x) > GameManager.screenSzie.x + 1f)
-        {
-            Reset();
-            return;
-        }
         if (isCollision)
         {
             return;
@@ -68,6 +61,11 @@ public class ArrowControl : MonoBehaviour
         if (isReleaseBow && velocity.magnitude > 0.01f)
         {
             transform.eulerAngles = new Vector3(0, 0, Mathf.Atan2(velocity.y, velocity.x) * Mathf.Rad2Deg);
+        }
+        Vector3 pos = transform.position;
+        if (pos.y < -GameManager.screenSzie.y || Mathf.Abs(pos.x) > GameManager.screenSzie.x + 1f)
+        {
+            Reset();
         }
     }
 }

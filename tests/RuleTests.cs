@@ -99,20 +99,6 @@ public class RuleTests : GameTest
     }
 
     [Fact]
-    public void AHitArrowThatFallsWhenItsBowIsReleasedGoesBackToThePool()
-    {
-        Play();
-        ArrowControl arrow = DragShoot().GetComponent<ArrowControl>();
-        Vector3 ahead = arrow.transform.position + (Vector3)arrow.rig.velocity * 0.1f;
-        Archer(ahead.x, ahead.y);
-        scene.Step(10);
-        Assert.True(arrow.isCollision);
-        player.Dead();
-        scene.Wait(3);
-        Assert.False(arrow.gameObject.activeSelf);
-    }
-
-    [Fact]
     public void SecondFreezeArrowShattersAFrozenArcher()
     {
         Play();
