@@ -87,16 +87,23 @@ public abstract class GameTest
         return arrow;
     }
 
-    // Press in front of the player, drag down-left, release: returns the arrow shot.
-    protected GameObject DragShoot()
+    // Press in front of the player and drag down-left, still held: returns where the mouse is.
+    protected Vector3 Drag()
     {
         Vector3 press = scene.ToScreen(player.transform.position + new Vector3(0.5f, 0.5f, 0));
         scene.Mouse(press, true);
         scene.Mouse(press - new Vector3(60, 60, 0), true);
         scene.Mouse(press - new Vector3(120, 120, 0), true);
         scene.Mouse(press - new Vector3(120, 120, 0), true);
+        return press - new Vector3(120, 120, 0);
+    }
+
+    // A drag, then release: returns the arrow shot.
+    protected GameObject DragShoot()
+    {
+        Vector3 held = Drag();
         GameObject arrow = player.bowControl.arrow;
-        scene.Mouse(press - new Vector3(120, 120, 0), false);
+        scene.Mouse(held, false);
         return arrow;
     }
 

@@ -99,6 +99,30 @@ public class RuleTests : GameTest
     }
 
     [Fact]
+    public void AnArrowTheBowDropsStaysWithTheArcherItHitUntilTheArcherHasFallen()
+    {
+        Play();
+        ArrowControl dropped = DragShoot().GetComponent<ArrowControl>();
+        Vector3 ahead = dropped.transform.position + (Vector3)dropped.rig.velocity * 0.1f;
+        Character archer = Archer(ahead.x, ahead.y);
+        scene.Step(10);
+        Assert.True(dropped.isCollision);
+        player.Dead();
+        scene.Wait(3);
+        gm.Rivive();
+        player.isImortal = true;
+        Vector3 held = Drag();
+        ArrowControl drawn = player.bowControl.arrow.GetComponent<ArrowControl>();
+        archer.Dead();
+        for (int i = 0; i < 600 && archer.gameObject.activeSelf; i++) scene.Step();
+        Assert.False(archer.gameObject.activeSelf);
+        Assert.True(drawn.gameObject.activeSelf);
+        scene.Mouse(held, false);
+        Assert.True(drawn.isReleaseBow);
+        Assert.False(dropped.gameObject.activeSelf);
+    }
+
+    [Fact]
     public void SecondFreezeArrowShattersAFrozenArcher()
     {
         Play();
