@@ -55,6 +55,7 @@ public class ArmorElement : MonoBehaviour {
             imgBG.sprite = arrSpriteBG[1];
             imgButton.sprite = arrSpriteButton[1];
             mSpriteState.pressedSprite = arrSpriteBG[4];
+            coin.SetActive(false);
         }
         // The equipped check runs last so it overrides the owned look.
         if(PlayerPrefs.GetInt(GameConfig.TextArmorUse) == (int)type)
@@ -90,6 +91,8 @@ public class ArmorElement : MonoBehaviour {
             txtBtnName.text = mTextReady;
             imgBG.sprite = arrSpriteBG[1];
             imgButton.sprite = arrSpriteButton[1];
+            mSpriteState.pressedSprite = arrSpriteBG[4];
+            mBtnBG.spriteState = mSpriteState;
 
             coin.SetActive(false);
             FBAnalytics.Instance.OnBuyEvent("BuyArmor",type.ToString());

@@ -155,8 +155,6 @@ public class BowControl : MonoBehaviour
  
         arrow.transform.localPosition = Vector3.zero;
         arrow.GetComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Kinematic;
-        arrow.GetComponent<ArrowControl>().Init(gameObject, mCharType, mTypeArrow);
-
         // A player arrow uses one special arrow. Button 1 or 2 shows the count, whichever is
         // selected. At zero, the player goes back to default arrows.
         if (mCharType == CHAR_TYPE.PLAYER)
@@ -181,6 +179,7 @@ public class BowControl : MonoBehaviour
                 UIManager.Instance.panelInGame.arrArrowButton[2].DeSelect();
             }
         }
+        arrow.GetComponent<ArrowControl>().Init(gameObject, mCharType, mTypeArrow);
         // Saved under the arrow type's name, the same key SetArrowType reads.
         PlayerPrefs.SetInt(mTypeArrow.ToString(), mNumArrow);
         arrowShot = false;
@@ -369,7 +368,9 @@ public class BowControl : MonoBehaviour
         {
             mShootTarget = true;
             Vector2 velocity = GetParableInitialVelocity(transform.position, GameManager.Instance.player.transform.position);
-            mAngleZAI = Quaternion.LookRotation(velocity).eulerAngles.z;
+            // The enemy's arrow points 180 degrees from its bow, so the bow takes the reversed
+            // velocity's angle.
+            mAngleZAI = Mathf.Atan2(-velocity.y, -velocity.x) * Mathf.Rad2Deg;
         }
         else
         {

@@ -51,6 +51,7 @@ public class BowElement : MonoBehaviour {
             imgBG.sprite = arrSpriteBG[1];
             imgButton.sprite = arrSpriteButton[1];
             mSpriteState.pressedSprite = arrSpriteBG[4];
+            coin.SetActive(false);
         }
         // Equipped bow is stored as its enum int under "Bow"; this overrides the owned look.
         if(PlayerPrefs.GetInt(GameConfig.TextBowUse) == (int)type)
@@ -85,6 +86,8 @@ public class BowElement : MonoBehaviour {
             txtBtnName.text = mTextReady;
             imgBG.sprite = arrSpriteBG[1];
             imgButton.sprite = arrSpriteButton[1];
+            mSpriteState.pressedSprite = arrSpriteBG[4];
+            mBtnBG.spriteState = mSpriteState;
 
             coin.SetActive(false);
              FBAnalytics.Instance.OnBuyEvent("BuyBow",type.ToString());

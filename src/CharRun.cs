@@ -140,6 +140,7 @@ public class CharRun : CharacterBase
                 if (mTimeEffect < 0)
                 {                    
                     state = CHAR_STATE.IDLE;
+                    mIsAnimFreeze = false;
                     animator.Play("enemy2_run");
                     land.Move();
                 }              

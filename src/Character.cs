@@ -59,6 +59,7 @@ public class Character : CharacterBase
         typeCollision = TYPE_COLLISION.NULL;
 
         mNumBeHit = 0;
+        mTimeDead = 0;
         state = CHAR_STATE.IDLE;
 
         // Limbs start Static with only the right hand hinge on, so the pose is driven by the aim
@@ -147,7 +148,7 @@ public class Character : CharacterBase
         if (tj == CHAR_TYPE.ENEMY)
         {
             // Enemies face the other way, so their arm rotation gets an extra 180 on z.
-            rotation.z = rotation.z + 180f;
+            rotation = rotation * Quaternion.Euler(new Vector3(0f, 0f, 180f));
         }
         rightArm.transform.rotation = rotation;
     }

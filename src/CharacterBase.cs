@@ -303,16 +303,16 @@ public class CharacterBase : MonoBehaviour
         if (hingeLeftHand == null)
         {
             JointAngleLimits2D limit = new JointAngleLimits2D();
-            limit.max = -45;
-            limit.min = 45;
+            limit.max = 45;
+            limit.min = -45;
             ResetHinge(ref hingeLeftHand, leftHand, rigLeftArm, limit, anchorLeftHand);
         }
 
         if (hingeRightHand == null)
         {
             JointAngleLimits2D limit = new JointAngleLimits2D();
-            limit.max = -45;
-            limit.min = 45;
+            limit.max = 45;
+            limit.min = -45;
             ResetHinge(ref hingeRightHand, rightHand, rigRightArm, limit, anchorRightHand);
         }
 
@@ -335,16 +335,16 @@ public class CharacterBase : MonoBehaviour
         if (hingeLeftLegBot == null)
         {
             JointAngleLimits2D limit = new JointAngleLimits2D();
-            limit.max = -110;
-            limit.min = -70;
+            limit.max = -70;
+            limit.min = -110;
             ResetHinge(ref hingeLeftLegBot, leftLegBot, rigLeftLeg, limit, anchorLeftLegBot);
         }
 
         if (hingeRightLegBot == null)
         {
             JointAngleLimits2D limit = new JointAngleLimits2D();
-            limit.max = -110;
-            limit.min = -70;
+            limit.max = -70;
+            limit.min = -110;
             ResetHinge(ref hingeRightLegBot, rightLegBot, rigRightLeg, limit, anchorRightLegBot);
         }
     }
@@ -357,11 +357,13 @@ public class CharacterBase : MonoBehaviour
     {
         hinge = parent.AddComponent<HingeJoint2D>();
         hinge.connectedBody = rigConnect;      
+        hinge.anchor = anchor;
         hinge.autoConfigureConnectedAnchor = true;
         hinge.breakForce = 7000;
         if (useLimit)
         {
             hinge.limits = angle;
+            hinge.useLimits = true;
         }
         else
         {

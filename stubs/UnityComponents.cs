@@ -60,6 +60,7 @@ namespace UnityEngine
     public class HingeJoint2D : Behaviour
     {
         public Rigidbody2D connectedBody;
+        public Vector2 anchor;
         public bool autoConfigureConnectedAnchor;
         public float breakForce;
         public bool useLimits = true;

@@ -67,6 +67,17 @@ public class RuleTests : GameTest
     }
 
     [Fact]
+    public void AnEnemysRightArmTurnsHalfATurnFromThePlayersForTheSameHand()
+    {
+        Play();
+        Character archer = Archer(2, 0);
+        Vector3 hand = new Vector3(1, 2, 0);
+        player.RotationRightHand(Quaternion.identity, hand);
+        archer.RotationRightHand(Quaternion.identity, hand);
+        Assert.Equal((player.rightArm.transform.eulerAngles.z + 180) % 360, archer.rightArm.transform.eulerAngles.z, 1);
+    }
+
+    [Fact]
     public void FireAndPoisonKillAfterTwoSecondsExplosionAtOnceAndFreezeHoldsATankerFiveSeconds()
     {
         Play();
