@@ -63,7 +63,7 @@ namespace UnityEngine
         public Vector2 anchor;
         public bool autoConfigureConnectedAnchor;
         public float breakForce;
-        public bool useLimits = true;
+        public bool useLimits;
         public JointAngleLimits2D limits;
     }
 
