@@ -63,7 +63,7 @@ public class ArrowControl : MonoBehaviour
             transform.eulerAngles = new Vector3(0, 0, Mathf.Atan2(velocity.y, velocity.x) * Mathf.Rad2Deg);
         }
         Vector3 pos = transform.position;
-        if (pos.y < -GameManager.screenSzie.y || Mathf.Abs(pos.x) > GameManager.screenSzie.x + 1f)
+        if (pos.y < -GameManager.screenSize.y || Mathf.Abs(pos.x) > GameManager.screenSize.x + 1f)
         {
             Reset();
         }

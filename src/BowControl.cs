@@ -97,7 +97,7 @@ public class BowControl : MonoBehaviour
     void Update()
     {
         // After ReleaseBow the bow falls freely; it is hidden once it drops below the screen.
-        if(transform.position.y < -GameManager.screenSzie.y)
+        if(transform.position.y < -GameManager.screenSize.y)
         {
             gameObject.SetActive(false);
         }
@@ -211,7 +211,7 @@ public class BowControl : MonoBehaviour
 
         }
     }
-    public void LaucherArrow(Vector3 position)
+    public void LaunchArrow(Vector3 position)
     {
         mPositionTouch = position;
         if (!arrowShot)
@@ -280,7 +280,7 @@ public class BowControl : MonoBehaviour
                 }
                 if (mHaveArrow)
                 {
-                    LaucherArrow(mPositionTouch);
+                    LaunchArrow(mPositionTouch);
                 }
             }
         }
@@ -379,7 +379,7 @@ public class BowControl : MonoBehaviour
     }
     void TouchMoveAI()
     {
-        LauchArrowAI();
+        LaunchArrowAI();
     }
     void TouchUpAI()
     {
@@ -395,7 +395,7 @@ public class BowControl : MonoBehaviour
         mShootTarget = false;
     }
 
-    void LauchArrowAI()
+    void LaunchArrowAI()
     {
         if (!arrowShot)
         {
@@ -404,15 +404,15 @@ public class BowControl : MonoBehaviour
             mLengthAIStep = Mathf.Lerp(mLengthAIStep, length, 0.1f);
             mAngleAIStep = Mathf.Lerp(mAngleAIStep, mAngleZAI, 0.1f);
 
-            float mAngleHandZ = mAngleAIStep * 1.4f;
-            float mAngleHeadZ = mAngleAIStep * 0.5f;
-            mAngleHeadZ = Mathf.Clamp(mAngleAIStep, -20, 20);
+            float angleHandZ = mAngleAIStep * 1.4f;
+            float angleHeadZ = mAngleAIStep * 0.5f;
+            angleHeadZ = Mathf.Clamp(mAngleAIStep, -20, 20);
             mAngleAIStep = Mathf.Clamp(mAngleAIStep, -60, 60);
-            mAngleHandZ = Mathf.Clamp(mAngleHandZ, -80, 80);
+            angleHandZ = Mathf.Clamp(angleHandZ, -80, 80);
 
             transform.eulerAngles = new Vector3(0, 0, mAngleAIStep);
-            character.RotationLeftHand(new Vector3(0, 0, mAngleHandZ));
-            character.RotationHead(new Vector3(0, 0, mAngleHeadZ));
+            character.RotationLeftHand(new Vector3(0, 0, angleHandZ));
+            character.RotationHead(new Vector3(0, 0, angleHeadZ));
 
             // limit string
             stringPullout = new Vector3(-(0.44f - mLengthAIStep), -0.06f, 0);
@@ -602,7 +602,7 @@ public class BowControl : MonoBehaviour
             }
             if (mHaveArrow)
             {
-                LaucherArrow(mPositionTouch);
+                LaunchArrow(mPositionTouch);
             }
         }
     }

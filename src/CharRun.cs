@@ -38,7 +38,7 @@ public class CharRun : CharacterBase
         mIsAnimFreeze = false;
 
         state = CHAR_STATE.IDLE;
-        tj = CHAR_TYPE.ENEMY;
+        mCharType = CHAR_TYPE.ENEMY;
         mNumBeHit = 0;
         animator.enabled = true;
         gameObject.SetActive(true);
@@ -101,7 +101,7 @@ public class CharRun : CharacterBase
     {
         Vector3 pos = transform.position;
         // Runs before the game-state check so fallen bodies are reclaimed even outside play.
-        if (pos.y < -GameManager.screenSzie.y)
+        if (pos.y < -GameManager.screenSize.y)
         {
             Reset();
             PathologicalGames.PoolManager.Pools["Pool"].Despawn(transform);

@@ -41,21 +41,22 @@ public class Character : CharacterBase
         effectPosion.SetActive(false);
         ResetListArrowItem();
 
-        // A player sets tj before RandomItemArmor, because that method picks the saved armour only
-        // when tj is PLAYER; tj is then set to charType for both kinds below.
+        // A player sets mCharType before RandomItemArmor, because that method picks the saved
+        // armour only when mCharType is PLAYER; mCharType is then set to charType for both kinds
+        // below.
         if (charType== CHAR_TYPE.PLAYER)
         {
-            tj = CHAR_TYPE.PLAYER;
+            mCharType = CHAR_TYPE.PLAYER;
             shield.gameObject.SetActive(false);
             RandomItemArmor();
             SetSkin();
         }
         else
         {
-            SetdefaultSkin();
+            SetDefaultSkin();
         }
 
-        tj = charType;
+        mCharType = charType;
         typeCollision = TYPE_COLLISION.NULL;
 
         mNumBeHit = 0;
@@ -124,12 +125,12 @@ public class Character : CharacterBase
     }
 
     // Rotaion left hand
-    public void RotationLeftHand(Vector3 eurlerAngle)
+    public void RotationLeftHand(Vector3 eulerAngle)
     {
-        eurlerAngle.z = 90f + eurlerAngle.z;
-        // With t = 1 the Lerp returns eurlerAngle itself, so the arm takes the target angle,
+        eulerAngle.z = 90f + eulerAngle.z;
+        // With t = 1 the Lerp returns eulerAngle itself, so the arm takes the target angle,
         // offset by 90 degrees on z.
-        leftArm.transform.eulerAngles = Vector3.Lerp(leftHand.transform.eulerAngles, eurlerAngle, 1f);
+        leftArm.transform.eulerAngles = Vector3.Lerp(leftHand.transform.eulerAngles, eulerAngle, 1f);
     }
 
     // Rotation right hand
@@ -145,7 +146,7 @@ public class Character : CharacterBase
         rotation.x = 0f;
         rotation.y = 0f;
 
-        if (tj == CHAR_TYPE.ENEMY)
+        if (mCharType == CHAR_TYPE.ENEMY)
         {
             // Enemies face the other way, so their arm rotation gets an extra 180 on z.
             rotation = rotation * Quaternion.Euler(new Vector3(0f, 0f, 180f));
@@ -154,10 +155,10 @@ public class Character : CharacterBase
     }
 
     // Rotation head
-    public void RotationHead(Vector3 eurlerAngle)
+    public void RotationHead(Vector3 eulerAngle)
     {
-        eurlerAngle.z =  eurlerAngle.z;
-        head.transform.eulerAngles = eurlerAngle;
+        eulerAngle.z =  eulerAngle.z;
+        head.transform.eulerAngles = eulerAngle;
     }
 
     public override void Dead()
@@ -201,7 +202,7 @@ public class Character : CharacterBase
         }
 
         // Check state effect
-        if (tj == CHAR_TYPE.PLAYER)
+        if (mCharType == CHAR_TYPE.PLAYER)
         {
             
         }
@@ -263,7 +264,7 @@ public class Character : CharacterBase
                 if (mTimeEffect < 0f)
                 {
                     state = CHAR_STATE.IDLE;
-                    SetdefaultSkin();
+                    SetDefaultSkin();
                 }
                 break;
 
@@ -272,7 +273,7 @@ public class Character : CharacterBase
                 // While the body is still above the lower screen edge, it gets an extra push once
                 // it has been dead for more than 2 seconds, so it does not rest on screen for
                 // good.
-                if (tmpPosition.y > -GameManager.screenSzie.y)
+                if (tmpPosition.y > -GameManager.screenSize.y)
                 {
                     mTimeDead += Time.deltaTime;
                     if (mTimeDead > 2f)
@@ -294,13 +295,13 @@ public class Character : CharacterBase
         }
 
         // Check fall below screen
-        if (transform.position.y < -GameManager.screenSzie.y)
+        if (transform.position.y < -GameManager.screenSize.y)
         {
             Reset();
             ResetListArrowItem();
             gameObject.SetActive(false);
    
-            if (tj == CHAR_TYPE.ENEMY)
+            if (mCharType == CHAR_TYPE.ENEMY)
             {
                 PoolManager.Pools["Pool"].Despawn(transform);
             }
@@ -319,7 +320,7 @@ public class Character : CharacterBase
     {
         base.Reset();
 
-        if (tj == CHAR_TYPE.ENEMY)
+        if (mCharType == CHAR_TYPE.ENEMY)
         {
             leftHand.transform.eulerAngles = GameConfig.rotEnemy;
         }
@@ -369,7 +370,7 @@ public class Character : CharacterBase
             case ItemType.ArmorHead6:
                 item = PoolManager.Pools["Pool"].Spawn(type.ToString()).GetComponent<Item>();
                 item.SetOwner(this);
-                if (tj == CHAR_TYPE.ENEMY)
+                if (mCharType == CHAR_TYPE.ENEMY)
                 {
                     // Enemy armour sits 0.77 above the origin and is flipped; player armour is
                     // placed at the positionArmor marker instead.
@@ -417,7 +418,7 @@ public class Character : CharacterBase
 
         ItemType type = ItemType.Limit;
 
-        if (tj != CHAR_TYPE.PLAYER)
+        if (mCharType != CHAR_TYPE.PLAYER)
         {
             // Enemies only get random armour once the score is above 5; Random.Range has an
             // exclusive max, hence ArmorHead6 + 1. Limit matches no case in AddItem, so no item is

@@ -103,7 +103,7 @@ public class CharacterBase : MonoBehaviour
     protected int mNumBeHit;
     protected float mTimeEffect;
     protected bool mAttackEffect;
-    protected CHAR_TYPE tj;
+    protected CHAR_TYPE mCharType;
 
     /// <summary>
     /// All limb and body hits follow one rule. The arrow effect is applied first, already counting
@@ -446,7 +446,7 @@ public class CharacterBase : MonoBehaviour
             case TYPE_ARROW.Explosion:
                 if (state != CHAR_STATE.DEAD)
                 {
-                    Explostion();                       
+                    Explosion();                       
                 }                
                 break;
             case TYPE_ARROW.Fire:
@@ -459,7 +459,7 @@ public class CharacterBase : MonoBehaviour
                 // A second freeze arrow on an already frozen character shatters it.
                 if (mNumBeHit > 1 && state == CHAR_STATE.FREEZE)
                 {
-                    Explostion();
+                    Explosion();
                 }
                 if (state != CHAR_STATE.DEAD)
                 {
@@ -470,7 +470,7 @@ public class CharacterBase : MonoBehaviour
             case TYPE_ARROW.Posion:
                 if (state != CHAR_STATE.DEAD)
                 {                    
-                    Posion();
+                    Poison();
                 }                
                 break;
         }
@@ -495,7 +495,7 @@ public class CharacterBase : MonoBehaviour
     /// Dead runs first so the bodies are dynamic when their velocities are set. The explosion
     /// effect stays hidden when the character was frozen.
     /// </summary>
-    public void Explostion()
+    public void Explosion()
     {      
         if (state == CHAR_STATE.FREEZE)
         {
@@ -528,7 +528,7 @@ public class CharacterBase : MonoBehaviour
         mTimeEffect = 2;
     }
 
-    private void Posion()
+    private void Poison()
     {
         mAttackEffect = true;
         state = CHAR_STATE.POSION;
@@ -566,7 +566,7 @@ public class CharacterBase : MonoBehaviour
     /// <summary>
     /// Same 11-slot layout as Freeze, taken from arraySpriteCharDefault.
     /// </summary>
-    protected void SetdefaultSkin()
+    protected void SetDefaultSkin()
     {
         try
         {
@@ -606,6 +606,6 @@ public class CharacterBase : MonoBehaviour
     
     public CHAR_TYPE GetCharType()
     {
-        return tj;
+        return mCharType;
     }
 }

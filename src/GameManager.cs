@@ -15,7 +15,7 @@ public class GameManager : MonoBehaviour {
     private static GameManager _instance;
     public float minTimeSpawnEnemy = 1f;
 	
-    public static Vector3 screenSzie;
+    public static Vector3 screenSize;
     public GameMode gameMode;
     public Character player;
 
@@ -50,16 +50,16 @@ public class GameManager : MonoBehaviour {
     float mTimeSpawnEnemy;
     float mMaxTimeSpawnEnemy;
     float mTimeShoot;
-    float mPerentTarget;
+    float mPercentTarget;
 
     Vector3 mPosOrgPlayer;
 
-    bool mIsRivive;
+    bool mIsRevive;
     void Awake()
     {
         mNumberPlay = 0;
         mPosOrgPlayer = player.transform.position;
-        screenSzie = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width, Screen.height,0));
+        screenSize = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width, Screen.height,0));
 
         // A second instance destroys itself, but Awake above has already run its body.
         if (_instance == null)
@@ -188,11 +188,11 @@ public class GameManager : MonoBehaviour {
                     Vector3 posPlayer = player.transform.position;
                     // Archers spawn between the player's height and 1.5 units below the top of the
                     // screen.
-                    pos.y = Random.Range(posPlayer.y,screenSzie.y-1.5f);
+                    pos.y = Random.Range(posPlayer.y,screenSize.y-1.5f);
                     Character char2 = PoolManager.Pools["Pool"].Spawn(GameConfig.TextArchers).gameObject.GetComponent<Character>();
                     char2.transform.position = pos;
                     char2.Init(CHAR_TYPE.ENEMY);
-                    char2.SetHardMode(mPerentTarget,mTimeShoot);
+                    char2.SetHardMode(mPercentTarget,mTimeShoot);
                     
                     // Random.Range(0,4)<=2 gives a 3 in 4 chance of an apple drop once the player
                     // has been hit.
@@ -212,7 +212,7 @@ public class GameManager : MonoBehaviour {
                 
                     // Tankers enter from the right screen edge, 0.3 below the player.
                     pos.y = player.transform.position.y-0.3f;
-                    pos.x = screenSzie.x;
+                    pos.x = screenSize.x;
                     CharRun run = PoolManager.Pools["Pool"].Spawn(GameConfig.TextTanker).gameObject.GetComponent<CharRun>();
                     run.transform.position = pos;
 
@@ -247,13 +247,13 @@ public class GameManager : MonoBehaviour {
     /// </summary>
     public void ShowPanelRevive()
     {
-        if(mIsRivive)
+        if(mIsRevive)
         {
             GameOver();
             return;
         }
         gameState = GAME_STATE.PAUSE;
-        UIManager.Instance.SetActivePanelRivie();
+        UIManager.Instance.SetActivePanelRevive();
     }
     public void ShowGameover(float delayTime)
 	{
@@ -268,7 +268,7 @@ public class GameManager : MonoBehaviour {
 	public void GameOver()
 	{
         // Clears the revive flag so the next round offers it again.
-        mIsRivive = false;
+        mIsRevive = false;
         gameState = GAME_STATE.LOSE;
         UIManager.Instance.RateUsCheck();
 		highScore = Profile.Instance.GetBestScore();
@@ -292,7 +292,7 @@ public class GameManager : MonoBehaviour {
         UIManager.Instance.panelInGame.Init();
         mTimeShoot = 2f;
 
-        mPerentTarget = 10;
+        mPercentTarget = 10;
         SoundManager.Instance.StopMusic();
         SoundManager.Instance.PlayMusic(SoundType.bg,true);
 
@@ -311,7 +311,7 @@ public class GameManager : MonoBehaviour {
             mNumberEnemy = 4;
             mMaxTimeSpawnEnemy = 2.5f;
             mTimeShoot = 1f;
-            mPerentTarget = 70;
+            mPercentTarget = 70;
             return;
         }
         else
@@ -320,7 +320,7 @@ public class GameManager : MonoBehaviour {
             mNumberEnemy = 4;
             mMaxTimeSpawnEnemy = 2.5f;
             mTimeShoot = 1f;
-            mPerentTarget = 40;
+            mPercentTarget = 40;
             return;
         }
        
@@ -330,7 +330,7 @@ public class GameManager : MonoBehaviour {
             mNumberEnemy = 3;
             mMaxTimeSpawnEnemy = 3.5f;
             mTimeShoot = 1f;
-            mPerentTarget = 30;
+            mPercentTarget = 30;
             return;
         }
 		else
@@ -339,7 +339,7 @@ public class GameManager : MonoBehaviour {
             mNumberEnemy = 2;
             mMaxTimeSpawnEnemy = 4f;
             mTimeShoot = 1.5f;
-            mPerentTarget = 20;
+            mPercentTarget = 20;
             return;
         }
             
@@ -380,7 +380,7 @@ public class GameManager : MonoBehaviour {
     /// </summary>
     public void Rivive()
     {
-        mIsRivive = true;
+        mIsRevive = true;
         Instance.gameState = GAME_STATE.PLAYING;
         Instance.player.Init(CHAR_TYPE.PLAYER);
         Instance.player.AddHealth();

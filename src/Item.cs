@@ -45,7 +45,7 @@ public class Item : MonoBehaviour
 
     void Update()
     {
-        if (mIsRelease && transform.position.y < -GameManager.screenSzie.y)
+        if (mIsRelease && transform.position.y < -GameManager.screenSize.y)
         {
             Reset();
         }

@@ -31,7 +31,7 @@ public class MagicControl : CharacterBase
         lstArrow.Clear();
 
         state = CHAR_STATE.IDLE;
-        tj = CHAR_TYPE.ENEMY;
+        mCharType = CHAR_TYPE.ENEMY;
         typeCollision = TYPE_COLLISION.NULL;
         mNumBeHit = 0;
         mTimeAttack = 0;
@@ -45,7 +45,7 @@ public class MagicControl : CharacterBase
 
     void Update()
     {
-        if (transform.position.y < -GameManager.screenSzie.y)
+        if (transform.position.y < -GameManager.screenSize.y)
         {
             Reset();
             for (int i = 0; i < lstArrow.Count; i++)
@@ -77,7 +77,7 @@ public class MagicControl : CharacterBase
                 if (mTimeEffect < 0)
                 {
                     state = CHAR_STATE.IDLE;
-                    SetdefaultSkin();
+                    SetDefaultSkin();
                 }
                 return;
         }

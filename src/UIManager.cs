@@ -27,7 +27,7 @@ public class UIManager : SingletonTemplate<UIManager>
         panelTutorial.SetActive(true);
     }
 
-    public void SetActivePanelRivie()
+    public void SetActivePanelRevive()
     {
         panelRevive.SetActive(true);
     }

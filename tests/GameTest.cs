@@ -56,7 +56,7 @@ public abstract class GameTest
     protected CharRun Tanker()
     {
         CharRun tanker = Spawn<CharRun>(GameConfig.TextTanker);
-        tanker.transform.position = new Vector3(GameManager.screenSzie.x, player.transform.position.y - 0.3f, 0);
+        tanker.transform.position = new Vector3(GameManager.screenSize.x, player.transform.position.y - 0.3f, 0);
         tanker.Init();
         gm.lstEnemy.Add(tanker);
         return tanker;
