@@ -73,14 +73,14 @@ public class BowControl : MonoBehaviour
         // String vertices are top, nock and bottom. The nock starts at stringRestPosition, and
         // stringPullout moves it.
         bowStringPosition.Add(new Vector3(-0.44f, 0.6f, 0));
-        bowStringPosition.Add(new Vector3(-0.44f, -0.06f, 0));
+        bowStringPosition.Add(stringRestPosition);
         bowStringPosition.Add(new Vector3(-0.43f, -0.65f, 0));
 
         bowStringLinerenderer.SetPosition(0, bowStringPosition[0]);
         bowStringLinerenderer.SetPosition(1, bowStringPosition[1]);
         bowStringLinerenderer.SetPosition(2, bowStringPosition[2]);
 
-        arrowStartX = 0.4f;
+        arrowStartX = GameConfig.arrowStartX;
         stringPullout = stringRestPosition;
 
         mAngleZAI = Random.Range(-60, 60);
@@ -90,7 +90,7 @@ public class BowControl : MonoBehaviour
         {
             // The bow sprite index comes from the saved "Bow" preference and must be within
             // arrSpriteBow.
-            gameObject.GetComponent<SpriteRenderer>().sprite = GameManager.Instance.arrSpriteBow[PlayerPrefs.GetInt("Bow")];
+            gameObject.GetComponent<SpriteRenderer>().sprite = GameManager.Instance.arrSpriteBow[PlayerPrefs.GetInt(GameConfig.TextBowUse)];
         }
         gameObject.SetActive(true);
     }

@@ -15,19 +15,19 @@ public class BtnArrowSelect : MonoBehaviour {
     public void OnClick()
     {
         SoundManager.Instance.PlaySfx(SoundType.Click);
-        // Clicking a non-Default slot empties it; icon 5 is the empty-slot sprite.
+        // Clicking a non-Default slot empties it; the Null icon is the empty-slot sprite.
         if(type!= TYPE_ARROW.Default)
         {
             type = TYPE_ARROW.Null;
-            img.sprite = GameManager.Instance.arrIconArrow[5];
-            // The saved slot is reset to 5 only when the matching panel button is empty.
+            img.sprite = GameManager.Instance.arrIconArrow[(int)TYPE_ARROW.Null];
+            // The saved slot is reset to Null only when the matching panel button is empty.
             if(UIManager.Instance.panelShop.btnArrowSelect2.type == TYPE_ARROW.Null)
             {
-                PlayerPrefs.SetInt(GameConfig.ArrowSelect1,5);
+                PlayerPrefs.SetInt(GameConfig.ArrowSelect1,(int)TYPE_ARROW.Null);
             }
             if(UIManager.Instance.panelShop.btnArrowSelect3.type == TYPE_ARROW.Null)
             {
-                PlayerPrefs.SetInt(GameConfig.ArrowSelect2,5);
+                PlayerPrefs.SetInt(GameConfig.ArrowSelect2,(int)TYPE_ARROW.Null);
             }
         }
     }

@@ -63,8 +63,8 @@ public class CharRun : CharacterBase
     public void RandomItemArmorHead()
     {
         ItemType type = ItemType.Limit;
-        // Integer Random.Range excludes the upper bound, so this picks ItemType values 2 to 7.
-        type = (ItemType)Random.Range(2, 8);
+        // Integer Random.Range excludes the upper bound, so this picks ArmorHead1 to ArmorHead6.
+        type = (ItemType)Random.Range((int)ItemType.ArmorHead1, (int)ItemType.ArmorHead6 + 1);
         AddItem(type);        
     }
 

@@ -101,7 +101,7 @@ public class Character : CharacterBase
     {
         // The saved skin index is used directly to index arrSkin, so it must be a valid index into
         // that array.
-        int index = PlayerPrefs.GetInt("SkinUse");
+        int index = PlayerPrefs.GetInt(GameConfig.TextSkinUse);
 
         head.GetComponent<SpriteRenderer>().sprite = GameManager.Instance.arrSkin[index].arrSprite[(int)PART_BODY.HEAD];
         leftArm.GetComponent<SpriteRenderer>().sprite = GameManager.Instance.arrSkin[index].arrSprite[(int)PART_BODY.LEFT_ARM];
@@ -436,7 +436,7 @@ public class Character : CharacterBase
         {
             // The player's stored armour value is cast directly to ItemType; a value that matches
             // no AddItem case adds nothing.
-            type = (ItemType)PlayerPrefs.GetInt("ArmorUse");
+            type = (ItemType)PlayerPrefs.GetInt(GameConfig.TextArmorUse);
 
         }
 

@@ -525,19 +525,19 @@ public class CharacterBase : MonoBehaviour
     {        
         mAttackEffect = true;
         state = CHAR_STATE.FIRE;
-        mTimeEffect = 2;
+        mTimeEffect = GameConfig.timeEffect;
     }
 
     private void Poison()
     {
         mAttackEffect = true;
         state = CHAR_STATE.POSION;
-        mTimeEffect = 2;
+        mTimeEffect = GameConfig.timeEffect;
     }
 
     protected void Freeze()
     {
-        mTimeEffect = 5;
+        mTimeEffect = GameConfig.timeFreeze;
         state = CHAR_STATE.FREEZE;
         // arraySpriteChar must hold at least 11 sprites. The order is head, leftArm, leftHand,
         // rightArm, rightHand, body, leftLeg, leftLegBot, rightLeg, rightLegBot, then index 10 for

@@ -11,7 +11,7 @@ public class CharacterCollider : MonoBehaviour
     
     void OnTriggerEnter2D(Collider2D other)
     {        
-        if (other.gameObject.tag == "arrow")
+        if (other.gameObject.tag == GameConfig.TEXT_TAG_ARROW)
         {      
             ArrowControl arrow = other.gameObject.GetComponent<ArrowControl>();  
             // Each arrow registers once: it is ignored if it already hit or has not left the bow.

@@ -97,12 +97,12 @@ public class GameManager : MonoBehaviour {
         LoadData();
 		MainMenuState();
 
-        // First run: grant default bow and skin, fill both arrow slots with the empty value 5, and
-        // start the tutorial.
+        // First run: grant default bow and skin, fill both arrow slots with the empty value Null,
+        // and start the tutorial.
         if(PlayerPrefs.GetInt(GameConfig.TextFirstTime)==0)
         {
-            PlayerPrefs.SetInt(GameConfig.ArrowSelect1,5);
-            PlayerPrefs.SetInt(GameConfig.ArrowSelect2,5);
+            PlayerPrefs.SetInt(GameConfig.ArrowSelect1,(int)TYPE_ARROW.Null);
+            PlayerPrefs.SetInt(GameConfig.ArrowSelect2,(int)TYPE_ARROW.Null);
             PlayerPrefs.SetInt(GameConfig.TextFirstTime,1);
             PlayerPrefs.SetInt(BowType.Bow1.ToString(),1);
             PlayerPrefs.SetInt(SkinType.Char1.ToString(),1);
