@@ -139,7 +139,6 @@ public class BowControl : MonoBehaviour
     {
         stringReleaseSoundPlayed = false;
         arrowSwooshSoundPlayed = false;
-        arrow = null;
         // The arrow is parented at the bow's origin so it turns with the aim. Enemy arrows face
         // 180 degrees the other way. It stays kinematic until released.
         arrow = PoolManager.Pools["Pool"].Spawn("Arrow").gameObject;
@@ -195,14 +194,14 @@ public class BowControl : MonoBehaviour
         Vector3 a = transform.rotation.eulerAngles;
         // The impulse runs 4 to 20 along the bow's facing. For example, length 0.3 gives 12.
         length = Mathf.Clamp(length, 0.1f, 0.5f);
-        Vector3 force = Quaternion.Euler(new Vector3(a.x, a.y, a.z)) * new Vector3(40f * length, 0, 0);
+        Vector3 force = Quaternion.Euler(a) * new Vector3(40f * length, 0, 0);
         if (arrow != null)
         {
             arrowShot = true;
             // Moving the arrow under the pool root stops it turning with the bow.
             arrow.transform.parent = PoolManager.Pools["Pool"].transform;
             arrow.GetComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Dynamic;
-            arrow.GetComponent<Rigidbody2D>().AddForce(new Vector3(force.x, force.y), ForceMode2D.Impulse);
+            arrow.GetComponent<Rigidbody2D>().AddForce(force, ForceMode2D.Impulse);
             arrow.GetComponent<ArrowControl>().isReleaseBow = true;
             arrow.GetComponent<ArrowControl>().trail.enabled = true;
             arrowPrepared = false;
@@ -429,9 +428,7 @@ public class BowControl : MonoBehaviour
     {
         if(isShootTarget)
         {
-            Vector3 direction = GameManager.Instance.player.transform.position - transform.position;
             Vector2 velocity = GetParableInitialVelocity(transform.position, GameManager.Instance.player.transform.position);
-            Vector3 originVelocity = new Vector3(velocity.x, velocity.y, 0);
             arrowShot = true;
             arrow.transform.parent = PoolManager.Pools["Pool"].transform;
             arrow.GetComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Dynamic;
@@ -442,7 +439,7 @@ public class BowControl : MonoBehaviour
             if (length > 0.4f)
             {
                 // Shoot arrvw
-                arrow.GetComponent<Rigidbody2D>().velocity = originVelocity;
+                arrow.GetComponent<Rigidbody2D>().velocity = velocity;
             }
             arrowPrepared = false;
             stringPullout = stringRestPosition;
@@ -462,14 +459,14 @@ public class BowControl : MonoBehaviour
             }
             Vector3 a = arrow.transform.rotation.eulerAngles;
             // Impulse along the arrow's own facing. At length 0.5 it is 5.
-            Vector3 force = Quaternion.Euler(new Vector3(a.x, a.y, a.z)) * new Vector3(10f * length, 0, 0);
+            Vector3 force = Quaternion.Euler(a) * new Vector3(10f * length, 0, 0);
             arrowShot = true;
             arrow.transform.parent = PoolManager.Pools["Pool"].transform;
             arrow.GetComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Dynamic;
             arrow.GetComponent<ArrowControl>().isReleaseBow = true;
             if (length > 0.4f)
             {
-                arrow.GetComponent<Rigidbody2D>().AddForce(new Vector3(force.x, force.y), ForceMode2D.Impulse);
+                arrow.GetComponent<Rigidbody2D>().AddForce(force, ForceMode2D.Impulse);
             }
             arrowPrepared = false;
             stringPullout = stringRestPosition;
@@ -498,7 +495,6 @@ public class BowControl : MonoBehaviour
  
         float velocityY = 0;
         float velocityX = 0;
-        float velocityXZ = 0;
  
         // These floors keep the roots and divisions away from zero.
         if (deltaY < 0.1f)
@@ -512,14 +508,12 @@ public class BowControl : MonoBehaviour
             velocityY = Mathf.Sqrt(2 * gravity * deltaY);
             float gravityDuration = (velocityY / gravity);
             velocityX = deltaX / gravityDuration;
-            velocityXZ = velocityX;
         }
         else if ((target.y - origin.y) < -1)
         {
             velocityY = 0;
             float gravityDuration = Mathf.Sqrt((2 * deltaY) / gravity);
             velocityX = deltaX / gravityDuration;
-            velocityXZ = velocityX;
         }
         else
         {
@@ -529,12 +523,11 @@ public class BowControl : MonoBehaviour
             velocityY = Mathf.Sqrt(2 * gravity * deltaY);
             float gravityDuration = (2 * velocityY / gravity);
             velocityX = deltaX / gravityDuration;
-            velocityXZ = velocityX;
         }
  
         // Zero, or NaN (e.g. deltaX 0 in the middle case gives 0/0), falls through to a zero
         // vector.
-        if(velocityY == 0 && velocityXZ == 0)
+        if(velocityY == 0 && velocityX == 0)
         {
             return new Vector2(0, 0);
         }
@@ -542,16 +535,16 @@ public class BowControl : MonoBehaviour
         // The horizontal sign follows the side the target lies on.
         if (target.x - origin.x > 0)
         {
-            if(!float.IsNaN(velocityY) && !float.IsNaN(velocityXZ))
+            if(!float.IsNaN(velocityY) && !float.IsNaN(velocityX))
             {
-                return new Vector2(velocityXZ, velocityY);
+                return new Vector2(velocityX, velocityY);
             }
         }
         else
         {
-            if(!float.IsNaN(velocityY) && !float.IsNaN(velocityXZ))
+            if(!float.IsNaN(velocityY) && !float.IsNaN(velocityX))
             {
-                return new Vector2(-velocityXZ, velocityY);
+                return new Vector2(-velocityX, velocityY);
             }
         }
  

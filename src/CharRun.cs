@@ -62,9 +62,8 @@ public class CharRun : CharacterBase
 
     public void RandomItemArmorHead()
     {
-        ItemType type = ItemType.Limit;
         // Integer Random.Range excludes the upper bound, so this picks ArmorHead1 to ArmorHead6.
-        type = (ItemType)Random.Range((int)ItemType.ArmorHead1, (int)ItemType.ArmorHead6 + 1);
+        ItemType type = (ItemType)Random.Range((int)ItemType.ArmorHead1, (int)ItemType.ArmorHead6 + 1);
         AddItem(type);        
     }
 

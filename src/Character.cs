@@ -111,7 +111,6 @@ public class Character : CharacterBase
         rightArm.GetComponent<SpriteRenderer>().sprite = GameManager.Instance.arrSkin[index].arrSprite[(int)PART_BODY.RIGHT_ARM];
         rightHand.GetComponent<SpriteRenderer>().sprite = GameManager.Instance.arrSkin[index].arrSprite[(int)PART_BODY.RIGHT_HAND1];
         rightHand1.GetComponent<SpriteRenderer>().sprite = GameManager.Instance.arrSkin[index].arrSprite[(int)PART_BODY.RIGHT_HAND2];
-        leftFinger.GetComponent<SpriteRenderer>().sprite = GameManager.Instance.arrSkin[index].arrSprite[(int)PART_BODY.LEFT_FINGER];
 
         body.GetComponent<SpriteRenderer>().sprite = GameManager.Instance.arrSkin[index].arrSprite[(int)PART_BODY.BODY];
 
@@ -157,7 +156,6 @@ public class Character : CharacterBase
     // Rotation head
     public void RotationHead(Vector3 eulerAngle)
     {
-        eulerAngle.z =  eulerAngle.z;
         head.transform.eulerAngles = eulerAngle;
     }
 

@@ -558,7 +558,7 @@ public class CharacterBase : MonoBehaviour
             rightFoot.GetComponent<SpriteRenderer>().sprite = arraySpriteChar[10];
 
         }
-        catch (NullReferenceException ex)
+        catch (NullReferenceException)
         {
             Debug.Log("Null exception");
         }       
@@ -584,7 +584,7 @@ public class CharacterBase : MonoBehaviour
             rightFoot.GetComponent<SpriteRenderer>().sprite = arraySpriteCharDefault[10];
 
         }
-        catch (NullReferenceException ex)
+        catch (NullReferenceException)
         {
             Debug.Log("Null exception");
         }
