@@ -592,7 +592,7 @@ public class CharacterBase : MonoBehaviour
 
     /// <summary>
     /// Impulse on the root, weaker than the explosion and reversed on both axes. With
-    /// forceExplosion (10, 20) it is (-1, -6).
+    /// forceExplosion (15, 15) it is (-1.5, -4.5).
     /// </summary>
     public void AddForceToFall()
     {
