@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The rules and branches the jobs rest on.
+/// The rules and branches the features rest on.
 /// </summary>
 public class RuleTests : GameTest
 {

@@ -5,9 +5,9 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// One test a job, driven as a player drives the game.
+/// One test a feature, driven as a player drives the game.
 /// </summary>
-public class JobTests : GameTest
+public class GameplayTests : GameTest
 {
     [Fact]
     public void FirstStartGrantsDefaultsAndOpensTutorialLaterStartOpensMenu()
