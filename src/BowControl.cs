@@ -191,10 +191,10 @@ public class BowControl : MonoBehaviour
     /// </summary>
     public void ShootArrow(bool isAuto )
     {
-        Vector3 a = transform.rotation.eulerAngles;
+        Vector3 angles = transform.rotation.eulerAngles;
         // The impulse runs 4 to 20 along the bow's facing. For example, length 0.3 gives 12.
         length = Mathf.Clamp(length, 0.1f, 0.5f);
-        Vector3 force = Quaternion.Euler(a) * new Vector3(40f * length, 0, 0);
+        Vector3 force = Quaternion.Euler(angles) * new Vector3(40f * length, 0, 0);
         if (arrow != null)
         {
             arrowShot = true;
@@ -457,9 +457,9 @@ public class BowControl : MonoBehaviour
                 SetPercentTarget((mPercentTarget += 10), timeAIShot);
                 mNumberShot = 0;
             }
-            Vector3 a = arrow.transform.rotation.eulerAngles;
+            Vector3 angles = arrow.transform.rotation.eulerAngles;
             // Impulse along the arrow's own facing. At length 0.5 it is 5.
-            Vector3 force = Quaternion.Euler(a) * new Vector3(10f * length, 0, 0);
+            Vector3 force = Quaternion.Euler(angles) * new Vector3(10f * length, 0, 0);
             arrowShot = true;
             arrow.transform.parent = PoolManager.Pools["Pool"].transform;
             arrow.GetComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Dynamic;

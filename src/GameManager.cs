@@ -189,23 +189,23 @@ public class GameManager : MonoBehaviour {
                     // Archers spawn between the player's height and 1.5 units below the top of the
                     // screen.
                     pos.y = Random.Range(posPlayer.y,screenSize.y-1.5f);
-                    Character char2 = PoolManager.Pools["Pool"].Spawn(GameConfig.TextArchers).gameObject.GetComponent<Character>();
-                    char2.transform.position = pos;
-                    char2.Init(CHAR_TYPE.ENEMY);
-                    char2.SetHardMode(mPercentTarget,mTimeShoot);
+                    Character archer = PoolManager.Pools["Pool"].Spawn(GameConfig.TextArchers).gameObject.GetComponent<Character>();
+                    archer.transform.position = pos;
+                    archer.Init(CHAR_TYPE.ENEMY);
+                    archer.SetHardMode(mPercentTarget,mTimeShoot);
                     
                     // Random.Range(0,4)<=2 gives a 3 in 4 chance of an apple drop once the player
                     // has been hit.
-                    if(player.GetNumBeHit() > 0 && Random.Range(0,4)<=2&&char2.lstItem.Count==0)
+                    if(player.GetNumBeHit() > 0 && Random.Range(0,4)<=2&&archer.lstItem.Count==0)
                     {
-                        char2.AddItem(ItemType.Apple);
+                        archer.AddItem(ItemType.Apple);
                     }
-                    char2.RandomItemArmor();
+                    archer.RandomItemArmor();
 
 
 
-                    if(!lstEnemy.Contains(char2))
-                        lstEnemy.Add(char2);
+                    if(!lstEnemy.Contains(archer))
+                        lstEnemy.Add(archer);
                 break;
 
                 case TYPE_ENEMY.TANKER:
